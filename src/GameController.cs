@@ -333,7 +333,7 @@ public class GameController : MonoBehaviour, LevelInfo
         m_balls.Remove(ball);
         // Destroy is delayed by one second so the fish can finish falling out of view first.
         Destroy(ball, 1.0f);
-        m_ballsLeftTM.text = "Balls: " + m_balls.Count;
+        m_ballsLeftTM.text = "Fishes : " + m_balls.Count;
         CheckForGameOver();
     }
 

@@ -53,6 +53,7 @@ public class GameOverScreenController : MonoBehaviour
 
 	void CelebrateHighScore ()
 	{
+		m_highScore.text = "New High: " + PreviewLabs.PlayerPrefs.GetInt ("HighScore", 0);
 	}
 
 	void Update ()
