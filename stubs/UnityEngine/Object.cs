@@ -58,7 +58,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0.0f)
         {
-            Player.destroys.Add(new KeyValuePair<GameObject, float>(obj as GameObject ?? ((Component)obj).gameObject, Player.time + t));
+            Player.destroys.Add(new KeyValuePair<GameObject, float>((GameObject)obj, Player.time + t));
         }
 
         public static void DestroyObject(Object obj, float t = 0.0f)
