@@ -142,11 +142,13 @@ public class GameOverScreenController : MonoBehaviour
 						// Replay skips the help overlay on the next game.
 						PreviewLabs.PlayerPrefs.SetInt ("ShowHelp", 0);
 						PreviewLabs.PlayerPrefs.Flush ();
+						m_bPause = true;
 						m_nextscreen = 2;
 						if(m_customAds!=null) m_customAds.ShowInterstitial ();
 						else MoveToNextScreen();
 						
 					} else if (hittest.transform.name == "MenuButton") {
+						m_bPause = true;
 						m_nextscreen = 1;
 						if(m_customAds!=null) m_customAds.ShowInterstitial ();
 						else MoveToNextScreen();
@@ -207,10 +209,11 @@ public class GameOverScreenController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Loads whatever screen was chosen before the ad; if none was chosen, nothing loads.
+	/// Loads whatever screen was chosen before the ad; if none was chosen, input resumes.
 	/// </summary>
 	public void OnCustomCustomFullScreenAdsClosedFromTGCustomAds ()
 	{
+		if(m_nextscreen == 0) m_bPause = false;
 		MoveToNextScreen();
 	}
 }

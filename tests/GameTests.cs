@@ -278,6 +278,7 @@ public class GameTests
         Assert.True(ad >= 0 && Player.log[ad + 1] == "Loaded level GamePlay");
 
         GameOver();
+        Find("Ads").GetComponent<TGCustomAds>().ShowInterstitial();
         GamePlayScene.Tap(-1.0f, -2.0f);
         Assert.Contains("Loaded level Menu", Player.log);
         Assert.Empty(Player.scene);
