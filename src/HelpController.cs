@@ -36,14 +36,14 @@ public class HelpController : MonoBehaviour {
             {
                 if (Input.GetTouch(0).phase == TouchPhase.Began)
                 {
-                    TouchDownAt((Vector3)Input.GetTouch(0).position);
+                    TouchDownAt(Input.GetTouch(0).position);
                 }
             }
             if (Input.touchCount > 0)
             {
                 if (Input.GetTouch(0).phase == TouchPhase.Ended)
                 {
-                    TouchUpAt((Vector3)Input.GetTouch(0).position);
+                    TouchUpAt(Input.GetTouch(0).position);
                 }
             }
             // A cancelled touch releases every button so none stays stuck in the pressed state.
@@ -51,7 +51,7 @@ public class HelpController : MonoBehaviour {
             {
                 if (Input.GetTouch(0).phase == TouchPhase.Canceled)
                 {
-                    TouchCanceled((Vector3)Input.GetTouch(0).position);
+                    TouchCanceled(Input.GetTouch(0).position);
                 }
             }
         }
