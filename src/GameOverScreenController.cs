@@ -113,12 +113,12 @@ public class GameOverScreenController : MonoBehaviour
 
 	private void TouchDownAt (Vector3 position)
 	{
-		Ray debugRay = Camera.main.ScreenPointToRay(position);
-		RaycastHit hittest = new RaycastHit();
-		if (Physics.Raycast (debugRay, out hittest, 1000f)) {
-			if (hittest.transform.tag == "Button") {				
-				ButtonState ts = hittest.transform.GetComponent("ButtonState") as ButtonState;
-				ts.TouchDown ();
+		Ray ray = Camera.main.ScreenPointToRay(position);
+		RaycastHit hit = new RaycastHit();
+		if (Physics.Raycast (ray, out hit, 1000f)) {
+			if (hit.transform.tag == "Button") {				
+				ButtonState buttonState = hit.transform.GetComponent("ButtonState") as ButtonState;
+				buttonState.TouchDown ();
 				if (SoundManager.IsSoundEnabled ())
 					AudioSource.PlayClipAtPoint (m_buttonAudioClip, new Vector3 (0, 0, Camera.main.transform.position.z));
 
@@ -130,15 +130,15 @@ public class GameOverScreenController : MonoBehaviour
 
 	private void TouchUpAt (Vector3 position)
 	{
-		Ray debugRay = Camera.main.ScreenPointToRay(position);
-		RaycastHit hittest = new RaycastHit();
-		if (Physics.Raycast (debugRay, out hittest, 1000f)) {
-			if (hittest.transform.tag == "Button") {
-				ButtonState ts = hittest.transform.GetComponent("ButtonState") as ButtonState;
+		Ray ray = Camera.main.ScreenPointToRay(position);
+		RaycastHit hit = new RaycastHit();
+		if (Physics.Raycast (ray, out hit, 1000f)) {
+			if (hit.transform.tag == "Button") {
+				ButtonState buttonState = hit.transform.GetComponent("ButtonState") as ButtonState;
 				// Acts only on a button that was also pressed on touch-down, so dragging onto a
 				// button and releasing does nothing.
-				if (ts.m_bPressed) {
-					if (hittest.transform.name == "ReplayButton") {
+				if (buttonState.m_bPressed) {
+					if (hit.transform.name == "ReplayButton") {
 						// Replay skips the help overlay on the next game.
 						PreviewLabs.PlayerPrefs.SetInt ("ShowHelp", 0);
 						PreviewLabs.PlayerPrefs.Flush ();
@@ -147,15 +147,15 @@ public class GameOverScreenController : MonoBehaviour
 						if(m_customAds!=null) m_customAds.ShowInterstitial ();
 						else MoveToNextScreen();
 						
-					} else if (hittest.transform.name == "MenuButton") {
+					} else if (hit.transform.name == "MenuButton") {
 						m_bPause = true;
 						m_nextscreen = 1;
 						if(m_customAds!=null) m_customAds.ShowInterstitial ();
 						else MoveToNextScreen();
 						
-					} else if (hittest.transform.name == "ShareButton") {
+					} else if (hit.transform.name == "ShareButton") {
 						Utilities.Share ("Hey, I Socred " + PreviewLabs.PlayerPrefs.GetInt ("HighScore", 0) + "  in a  100 Fishes game: ");
-					}else if (hittest.transform.name == "RateButton") {
+					}else if (hit.transform.name == "RateButton") {
 						Utilities.GotoRating ();
 					}
 				}
@@ -166,9 +166,9 @@ public class GameOverScreenController : MonoBehaviour
 		// stays drawn as pressed.
 		GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
 		for (int i=0; i<buttons.Length; i++) {
-			ButtonState ts = buttons [i].GetComponent("ButtonState") as ButtonState;
-			if (ts != null) {
-				ts.TouchUp ();
+			ButtonState buttonState = buttons [i].GetComponent("ButtonState") as ButtonState;
+			if (buttonState != null) {
+				buttonState.TouchUp ();
 			}
 		}
 	}
@@ -179,9 +179,9 @@ public class GameOverScreenController : MonoBehaviour
 	{
 		GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
 		for (int i=0; i<buttons.Length; i++) {
-			ButtonState ts = buttons [i].GetComponent("ButtonState") as ButtonState;
-			if (ts != null) {
-				ts.TouchUp ();
+			ButtonState buttonState = buttons [i].GetComponent("ButtonState") as ButtonState;
+			if (buttonState != null) {
+				buttonState.TouchUp ();
 			}
 		}
 	}

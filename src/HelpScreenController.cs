@@ -20,9 +20,9 @@ public class HelpScreenController : MonoBehaviour
 		{			
 			// Either controller may be absent, so both are looked up and each is resumed only if
 			// found.
-			GameObject gameObject = GameObject.FindGameObjectWithTag("GameController");
-			if(gameObject){
-				GameController gameController = gameObject.GetComponent<GameController>();
+			GameObject gameControllerObject = GameObject.FindGameObjectWithTag("GameController");
+			if(gameControllerObject){
+				GameController gameController = gameControllerObject.GetComponent<GameController>();
 				gameController.ContinueFromPausedState();
 			}
 			
@@ -33,7 +33,7 @@ public class HelpScreenController : MonoBehaviour
 			}
 			
 			// Destroyed at once on Back, since no button press needs to be shown.
-			GameObject.DestroyObject(base.gameObject);
+			GameObject.DestroyObject(gameObject);
 			return;
 		}
 		
@@ -74,12 +74,12 @@ public class HelpScreenController : MonoBehaviour
 
 	private void TouchDownAt (Vector3 position)
 	{
-		Ray debugRay = Camera.main.ScreenPointToRay(position);
-		RaycastHit hittest = new RaycastHit();
-		if (Physics.Raycast (debugRay, out hittest, 1000f)) {
-			if (hittest.transform.tag == "Button") {				
-				ButtonState ts = hittest.transform.GetComponent("ButtonState") as ButtonState;
-				ts.TouchDown ();
+		Ray ray = Camera.main.ScreenPointToRay(position);
+		RaycastHit hit = new RaycastHit();
+		if (Physics.Raycast (ray, out hit, 1000f)) {
+			if (hit.transform.tag == "Button") {				
+				ButtonState buttonState = hit.transform.GetComponent("ButtonState") as ButtonState;
+				buttonState.TouchDown ();
 				if (SoundManager.IsSoundEnabled ())
 					AudioSource.PlayClipAtPoint (m_buttonAudioClip, new Vector3 (0, 0, Camera.main.transform.position.z));
 
@@ -91,17 +91,17 @@ public class HelpScreenController : MonoBehaviour
 
 	private void TouchUpAt (Vector3 position)
 	{
-		Ray debugRay = Camera.main.ScreenPointToRay(position);
-		RaycastHit hittest = new RaycastHit();
-		if (Physics.Raycast (debugRay, out hittest, 1000f)) {
-			if (hittest.transform.tag == "Button") {
-				ButtonState ts = hittest.transform.GetComponent("ButtonState") as ButtonState;
+		Ray ray = Camera.main.ScreenPointToRay(position);
+		RaycastHit hit = new RaycastHit();
+		if (Physics.Raycast (ray, out hit, 1000f)) {
+			if (hit.transform.tag == "Button") {
+				ButtonState buttonState = hit.transform.GetComponent("ButtonState") as ButtonState;
 				// Close counts only if the same button was pressed on touch-down.
-				if (ts.m_bPressed) {
-					if (hittest.transform.name == "CloseButton") {						
-						GameObject gameObject = GameObject.FindGameObjectWithTag("GameController");
-						if(gameObject){
-							GameController gameController = gameObject.GetComponent<GameController>();
+				if (buttonState.m_bPressed) {
+					if (hit.transform.name == "CloseButton") {						
+						GameObject gameControllerObject = GameObject.FindGameObjectWithTag("GameController");
+						if(gameControllerObject){
+							GameController gameController = gameControllerObject.GetComponent<GameController>();
 							gameController.ContinueFromPausedState();
 							
 						}
@@ -114,7 +114,7 @@ public class HelpScreenController : MonoBehaviour
 						
 						// The short delay lets the pressed button stay visible briefly before the
 						// overlay goes.
-						GameObject.DestroyObject(base.gameObject, 0.1f);
+						GameObject.DestroyObject(gameObject, 0.1f);
 						// Returns early, skipping the button release below, because the overlay
 						// and its buttons are about to be destroyed.
 						return;
@@ -126,9 +126,9 @@ public class HelpScreenController : MonoBehaviour
 		// Releases all buttons after any touch-up, hit or not, so none stays pressed.
 		GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
 		for (int i=0; i<buttons.Length; i++) {
-			ButtonState ts = buttons [i].GetComponent("ButtonState") as ButtonState;
-			if (ts != null) {
-				ts.TouchUp ();
+			ButtonState buttonState = buttons [i].GetComponent("ButtonState") as ButtonState;
+			if (buttonState != null) {
+				buttonState.TouchUp ();
 			}
 		}
 	}
@@ -139,9 +139,9 @@ public class HelpScreenController : MonoBehaviour
 	{
 		GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
 		for (int i=0; i<buttons.Length; i++) {
-			ButtonState ts = buttons [i].GetComponent("ButtonState") as ButtonState;
-			if (ts != null) {
-				ts.TouchUp ();
+			ButtonState buttonState = buttons [i].GetComponent("ButtonState") as ButtonState;
+			if (buttonState != null) {
+				buttonState.TouchUp ();
 			}
 		}
 	}
