@@ -8,8 +8,8 @@ using PlayerPrefs = PreviewLabs.PlayerPrefs;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Plays rounds in the example's gameplay scene through the stand-in's player loop, one test a job,
-/// each followed by the rules and error paths it rests on.
+/// Plays rounds in the example's gameplay scene through the stand-in's player loop: each part of the
+/// game, followed by the rules and error paths it rests on.
 /// </summary>
 public class GameTests
 {
